@@ -1,0 +1,12 @@
+using LorvaTor;
+using UnityEngine;
+
+
+/// <summary>
+/// Uses the base ads behaviour unchanged.
+/// </summary>
+public class AdsMediationManager : LorvaTor.AdsMediationManagerBase
+{
+
+
+}

@@ -1,0 +1,8 @@
+using LorvaTor;
+
+/// <summary>
+/// Game-specific hook over the shared remote settings.
+/// </summary>
+public class GameRemoteSettings : GameRemoteSettingsBase
+{
+}

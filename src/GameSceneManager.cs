@@ -1,0 +1,8 @@
+using LorvaTor;
+
+/// <summary>
+/// Game-specific hook over the shared scene manager.
+/// </summary>
+public class GameSceneManager : GameSceneManagerBase
+{
+}

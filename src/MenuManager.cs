@@ -1,0 +1,8 @@
+using LorvaTor;
+
+/// <summary>
+/// Game-specific hook over the shared menu manager.
+/// </summary>
+public class MenuManager : MenuManagerBase
+{
+}

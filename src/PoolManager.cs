@@ -1,0 +1,8 @@
+using LorvaTor;
+
+/// <summary>
+/// Game-specific hook over the shared pool manager.
+/// </summary>
+public class PoolManager : PoolManagerBase
+{
+}

@@ -1,0 +1,8 @@
+using LorvaTor;
+
+/// <summary>
+/// Game-specific hook over the shared social manager.
+/// </summary>
+public class SocialManager : SocialManagerBase
+{
+}

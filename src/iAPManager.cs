@@ -1,0 +1,8 @@
+using LorvaTor;
+using UnityEngine;
+
+public class iAPManager : LorvaTor.iAPManagerBase
+{
+
+
+}

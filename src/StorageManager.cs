@@ -10,4 +10,6 @@ public class StorageManager : StorageManagerBase
 
 public class StorageData : StorageDataBase
 {
+    public int CurrentScore;
+    public int CurrentLevel;
 }

@@ -1,0 +1,37 @@
+using System;
+using Sirenix.OdinInspector;
+
+namespace LorvaTor
+{
+    /// <summary>
+    /// Loads the game's data when it wakes and saves it through Easy Save whenever a stored value
+    /// changes, telling the IStorageEvents attachers.
+    /// </summary>
+    public class StorageManagerBase : LifeCycleAttacher
+    {
+        private const string k_StorageDataKey = "StorageData";
+
+        [ShowInInspector, ReadOnly]
+        public StorageData StorageData { get; private set; }
+
+        protected override void Awake()
+        {
+            base.Awake();
+            StorageData = new StorageData();
+            if (ES3.KeyExists(k_StorageDataKey))
+            {
+                ES3.LoadInto(k_StorageDataKey, StorageData);
+            }
+            StorageData.m_OnValueChanged = onValueChanged;
+        }
+
+        private void onValueChanged()
+        {
+            ES3.Save(k_StorageDataKey, StorageData);
+            foreach (var listener in Managers.Instance.GetAttachers<IStorageEvents>())
+            {
+                listener.OnStorage_DataValueChanged(StorageData);
+            }
+        }
+    }
+}

@@ -79,22 +79,13 @@ public static class Program
                     }
                     break;
                 case "click":
-                    foreach (var handler in Find(name).GetComponents<IPointerClickHandler>())
-                    {
-                        handler.OnPointerClick(new PointerEventData());
-                    }
+                    Array.ForEach(Find(name).GetComponents<IPointerClickHandler>(), i_Handler => i_Handler.OnPointerClick(new PointerEventData()));
                     break;
                 case "down":
-                    foreach (var handler in Find(name).GetComponents<IPointerDownHandler>())
-                    {
-                        handler.OnPointerDown(new PointerEventData());
-                    }
+                    Array.ForEach(Find(name).GetComponents<IPointerDownHandler>(), i_Handler => i_Handler.OnPointerDown(new PointerEventData()));
                     break;
                 case "up":
-                    foreach (var handler in Find(name).GetComponents<IPointerUpHandler>())
-                    {
-                        handler.OnPointerUp(new PointerEventData());
-                    }
+                    Array.ForEach(Find(name).GetComponents<IPointerUpHandler>(), i_Handler => i_Handler.OnPointerUp(new PointerEventData()));
                     break;
                 case "key":
                     Host.PressKey(KeyCode.Space);

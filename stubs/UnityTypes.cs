@@ -22,7 +22,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 i_A, float i_F) => new Vector2(i_A.x * i_F, i_A.y * i_F);
         public static implicit operator Vector3(Vector2 i_V) => new Vector3(i_V.x, i_V.y, 0);
         public static implicit operator Vector2(Vector3 i_V) => new Vector2(i_V.x, i_V.y);
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -44,7 +43,6 @@ namespace UnityEngine
         public static Vector3 operator *(float i_F, Vector3 i_A) => i_A * i_F;
 
         public static Vector3 Lerp(Vector3 i_A, Vector3 i_B, float i_T) => i_A + (i_B - i_A) * Mathf.Clamp01(i_T);
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     /// <summary> A plain stand-in that keeps the Euler angles it was made from. </summary>
@@ -129,10 +127,7 @@ namespace UnityEngine
         public void Play() => isPlaying = true;
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-    }
+    public class ScriptableObject : Object { }
 
     public class Sprite : Object { }
     public class AudioClip : Object { }

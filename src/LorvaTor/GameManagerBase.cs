@@ -69,10 +69,7 @@ namespace LorvaTor
         private void raiseGameEvent(eGameState i_State, Action<IGameLoopEvents> i_Event)
         {
             GameState = i_State;
-            foreach (var listener in Managers.Instance.GetAttachers<IGameLoopEvents>())
-            {
-                i_Event(listener);
-            }
+            Managers.Instance.Raise(i_Event);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using Sirenix.OdinInspector;
 
 namespace LorvaTor
@@ -46,25 +45,17 @@ namespace LorvaTor
 
         public virtual void OnLevel_Start(LevelData i_LevelData)
         {
-            raiseLevelEvent(i_Listener => i_Listener.OnLevel_Start(i_LevelData));
+            Managers.Instance.Raise<ILevelEvents>(i_Listener => i_Listener.OnLevel_Start(i_LevelData));
         }
 
         public virtual void OnLevel_Complete(LevelData i_LevelData)
         {
-            raiseLevelEvent(i_Listener => i_Listener.OnLevel_Complete(i_LevelData));
+            Managers.Instance.Raise<ILevelEvents>(i_Listener => i_Listener.OnLevel_Complete(i_LevelData));
         }
 
         public virtual void OnLevel_Fail(LevelData i_LevelData)
         {
-            raiseLevelEvent(i_Listener => i_Listener.OnLevel_Fail(i_LevelData));
-        }
-
-        private void raiseLevelEvent(Action<ILevelEvents> i_Event)
-        {
-            foreach (var listener in Managers.Instance.GetAttachers<ILevelEvents>())
-            {
-                i_Event(listener);
-            }
+            Managers.Instance.Raise<ILevelEvents>(i_Listener => i_Listener.OnLevel_Fail(i_LevelData));
         }
 
         #endregion

@@ -55,10 +55,7 @@ namespace LorvaTor
         {
             if (m_IsCoreLoopRunning)
             {
-                foreach (var attacher in GetAttachers<ICoreLoopEvents>())
-                {
-                    attacher.OnCoreLoop_Update();
-                }
+                Raise<ICoreLoopEvents>(i_Attacher => i_Attacher.OnCoreLoop_Update());
             }
         }
 
@@ -66,10 +63,7 @@ namespace LorvaTor
         {
             if (m_IsCoreLoopRunning)
             {
-                foreach (var attacher in GetAttachers<ICoreLoopEvents>())
-                {
-                    attacher.OnCoreLoop_FixedUpdate();
-                }
+                Raise<ICoreLoopEvents>(i_Attacher => i_Attacher.OnCoreLoop_FixedUpdate());
             }
         }
 
@@ -80,9 +74,20 @@ namespace LorvaTor
         /// <summary>
         /// The registered attachers of that type, in execution order (ties in registration order).
         /// </summary>
-        public T[] GetAttachers<T>()
+        private T[] GetAttachers<T>()
         {
             return m_Attachers.OrderBy(i_Attacher => i_Attacher.ExecutionOrder).OfType<T>().ToArray();
+        }
+
+        /// <summary>
+        /// Calls the event on every registered attacher of that type, in execution order.
+        /// </summary>
+        public void Raise<T>(Action<T> i_Event)
+        {
+            foreach (var attacher in GetAttachers<T>())
+            {
+                i_Event(attacher);
+            }
         }
 
         /// <summary>
@@ -112,18 +117,12 @@ namespace LorvaTor
         private void onSceneLoaded(Scene i_Scene, LoadSceneMode i_Mode)
         {
             m_IsInitialized = true;
-            foreach (var attacher in GetAttachers<IInitializationEvents>())
-            {
-                attacher.OnInit_Init();
-            }
+            Raise<IInitializationEvents>(i_Attacher => i_Attacher.OnInit_Init());
 
             if (!m_IsAppLaunched)
             {
                 m_IsAppLaunched = true;
-                foreach (var attacher in GetAttachers<IInitializationEvents>())
-                {
-                    attacher.OnInit_AppLaunch();
-                }
+                Raise<IInitializationEvents>(i_Attacher => i_Attacher.OnInit_AppLaunch());
             }
 
             m_IsCoreLoopRunning = true;
@@ -144,10 +143,7 @@ namespace LorvaTor
         public void EndCoreLoop()
         {
             m_IsCoreLoopRunning = m_IsInitialized = false;
-            foreach (var attacher in GetAttachers<ICoreLoopEvents>())
-            {
-                attacher.OnCoreLoop_End();
-            }
+            Raise<ICoreLoopEvents>(i_Attacher => i_Attacher.OnCoreLoop_End());
         }
 
         #endregion

@@ -27,10 +27,7 @@ namespace LorvaTor
         private void onValueChanged()
         {
             ES3.Save(k_StorageDataKey, StorageData);
-            foreach (var listener in Managers.Instance.GetAttachers<IStorageEvents>())
-            {
-                listener.OnStorage_DataValueChanged(StorageData);
-            }
+            Managers.Instance.Raise<IStorageEvents>(i_Listener => i_Listener.OnStorage_DataValueChanged(StorageData));
         }
     }
 }

@@ -118,7 +118,7 @@ public static class Program
     public static string Status()
     {
         var hud = Managers.Instance.Global.HUD.HUDRefs;
-        var screens = UnityEngine.Object.FindObjectsOfType<MenuScreenBase>().Select(i_Screen => i_Screen.name).ToArray();
+        var screens = UnityEngine.Object.FindObjectsOfType<MenuScreenBase>().Where(i_Screen => i_Screen.CanvasGroup.gameObject.activeInHierarchy).Select(i_Screen => i_Screen.name).ToArray();
         return FormattableString.Invariant(
             $"status: screens={(screens.Length > 0 ? string.Join(",", screens) : "-")} hud={(hud.HUDParent.gameObject.activeSelf ? "shown" : "hidden")} score={hud.Score.text} level={hud.LevelText.text} progress={hud.ProgressBarFill.fillAmount:0.00} high={hud.HighScore.text} diamonds={hud.Diamonds.text} timescale={Time.timeScale:0.00}");
     }

@@ -24,7 +24,7 @@ public class CameraManager : LifeCycleAttacher, ICoreLoopEvents, ILevelEvents
 
     /// <summary>
     /// Walks the camera list back and forth: with 3 cameras the index goes 0,1,2,1,0,1. With one
-    /// camera the index leaves range.
+    /// camera the index stays 0.
     /// </summary>
     public void SwitchCameras()
     {
@@ -36,7 +36,7 @@ public class CameraManager : LifeCycleAttacher, ICoreLoopEvents, ILevelEvents
             }
             else
             {
-                m_CurrCamera--;
+                m_CurrCamera = Mathf.Max(m_CurrCamera - 1, 0);
                 isReveresed = !isReveresed;
             }
         }
@@ -48,7 +48,7 @@ public class CameraManager : LifeCycleAttacher, ICoreLoopEvents, ILevelEvents
             }
             else
             {
-                m_CurrCamera++;
+                m_CurrCamera = Mathf.Min(m_CurrCamera + 1, CameraRefs.CameraList.Length - 1);
                 isReveresed = !isReveresed;
             }
 

@@ -53,7 +53,7 @@ public class PendulumBehaviour : LifeCycleAttacher, ICoreLoopEvents, IInitializa
         // Swings by minus twice the starting X tilt, relative and yoyo, so a 30 degree start
         // swings between 30 and -30 forever. Tagged with this object so game events can pause and
         // play it.
-        transform.DORotate(Vector3.right * transform.localRotation.eulerAngles.x * -2, m_pendulumSwingTime, RotateMode.LocalAxisAdd)
+        transform.DORotate(Vector3.right * Mathf.DeltaAngle(0, transform.localRotation.eulerAngles.x) * -2, m_pendulumSwingTime, RotateMode.LocalAxisAdd)
             .SetLoops(-1, LoopType.Yoyo)
             .SetEase(m_pendulumEaseAnimation)
             .SetUpdate(false)
@@ -96,7 +96,8 @@ public class PendulumBehaviour : LifeCycleAttacher, ICoreLoopEvents, IInitializa
     {
         DOTween.Play(this);
         DOTween.Play(PendulumID);
-        // Collider comes back half a second after resuming, so the ball is not hit again at once.
+        // Collider comes back half a second after resuming, so the ball is not hit again at once;
+        // in god mode it stays off.
         Invoke(nameof(ResetCollider), 0.5f);
     }
 
@@ -177,6 +178,6 @@ public class PendulumBehaviour : LifeCycleAttacher, ICoreLoopEvents, IInitializa
 
     void ResetCollider()
     {
-        MeshCollider.enabled = true;
+        MeshCollider.enabled = !Singleton<Managers>.Instance.Global.Game.GodMode;
     }
 }

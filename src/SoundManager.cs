@@ -21,7 +21,7 @@ public class SoundManager : SoundManagerBase
     /// </summary>
     public override void OnInit_AppLaunch()
     {
-        base.OnCoreLoop_Awake();
+        base.OnInit_AppLaunch();
         PlayMusic();
     }
 

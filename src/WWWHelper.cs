@@ -15,8 +15,8 @@ public class WWWHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Only network errors are logged as failures; any other completed response passes its body to
-    /// the callback.
+    /// Network and HTTP errors are logged as failures; a successful response passes its body to the
+    /// callback. The request is disposed when done.
     /// </summary>
     private IEnumerator GetText(string i_URL, Action<string> i_Callback)
     {
@@ -24,7 +24,7 @@ public class WWWHelper : MonoBehaviour
 
         yield return m_WWW.SendWebRequest();
 
-        if (m_WWW.isNetworkError)
+        if (m_WWW.isNetworkError || m_WWW.isHttpError)
             Debug.LogError(m_WWW.error);
 
         else
@@ -33,5 +33,7 @@ public class WWWHelper : MonoBehaviour
             Debug.LogError(m_WWW.downloadHandler.text);
             i_Callback.InvokeSafe(m_WWW.downloadHandler.text);
         }
+
+        m_WWW.Dispose();
     }
 }

@@ -18,15 +18,19 @@ namespace UnityEngine.Networking
         public override bool isDone => m_Task.IsCompleted;
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private string m_Url;
 
         public bool isNetworkError { get; private set; }
+        public bool isHttpError { get; private set; }
         public string error { get; private set; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
         public static UnityWebRequest Get(string i_Url) => new UnityWebRequest { m_Url = i_Url };
+
+        /// <summary> Nothing native is held here. </summary>
+        public void Dispose() { }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -42,6 +46,11 @@ namespace UnityEngine.Networking
                 using var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
                 using var response = await client.GetAsync(m_Url).ConfigureAwait(false);
                 downloadHandler.text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                if (!response.IsSuccessStatusCode)
+                {
+                    isHttpError = true;
+                    error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
             }
             catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException)
             {

@@ -218,6 +218,17 @@ public class JobTests : Play
     }
 
     [Fact]
+    public void Pendulum_FromANegativeTilt_SwingsTowardsItsMirror()
+    {
+        Launch();
+        DG.Tweening.DOTween.Kill(Pendulum);
+        Pendulum.transform.localRotation = Quaternion.Euler(new Vector3(-30, 0, 0));
+        Pendulum.OnCoreLoop_Awake();
+        Do("click TapToStart", "wait 0.25");
+        Assert.InRange(PendulumAngle, 330f, 360f);
+    }
+
+    [Fact]
     public void CameraButton_MovesTheViewAndWalksTheListBackAndForth()
     {
         Launch();

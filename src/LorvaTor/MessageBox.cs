@@ -147,7 +147,9 @@ namespace LorvaTor
         {
             base.OnScreenCloseEnd();
 
-            gameObject.SetActive(false);
+            // Only the content is hidden: deactivating the box itself would stop a queued
+            // OpenCoroutine.
+            CanvasGroup.gameObject.SetActive(false);
 
             m_IsAvailable = true;
             // Listeners are cleared before the close-end callback so a callback that opens a new

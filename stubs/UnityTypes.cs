@@ -52,8 +52,7 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion();
         /// <summary> The angles read back as Unity gives them, each in [0, 360). </summary>
-        public static Quaternion Euler(Vector3 i_Euler) => new Quaternion { eulerAngles = new Vector3(Wrap(i_Euler.x), Wrap(i_Euler.y), Wrap(i_Euler.z)) };
-        private static float Wrap(float i_Angle) => (i_Angle % 360f + 360f) % 360f;
+        public static Quaternion Euler(Vector3 i_Euler) => new Quaternion { eulerAngles = new Vector3(Mathf.Wrap(i_Euler.x), Mathf.Wrap(i_Euler.y), Mathf.Wrap(i_Euler.z)) };
         public static Quaternion Lerp(Quaternion i_A, Quaternion i_B, float i_T) => Euler(Vector3.Lerp(i_A.eulerAngles, i_B.eulerAngles, i_T));
     }
 
@@ -75,12 +74,14 @@ namespace UnityEngine
     {
         public static float Clamp01(float i_Value) => Math.Clamp(i_Value, 0f, 1f);
         public static float Lerp(float i_A, float i_B, float i_T) => i_A + (i_B - i_A) * Clamp01(i_T);
+        /// <summary> The angle in [0, 360). </summary>
+        internal static float Wrap(float i_Angle) => (i_Angle % 360f + 360f) % 360f;
         public static int Max(int i_A, int i_B) => Math.Max(i_A, i_B);
         public static int Min(int i_A, int i_B) => Math.Min(i_A, i_B);
         /// <summary> The shortest signed difference from i_Current to i_Target, in (-180, 180]. </summary>
         public static float DeltaAngle(float i_Current, float i_Target)
         {
-            float delta = ((i_Target - i_Current) % 360f + 360f) % 360f;
+            float delta = Wrap(i_Target - i_Current);
             return delta > 180f ? delta - 360f : delta;
         }
     }

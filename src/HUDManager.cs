@@ -8,8 +8,8 @@ public class HUDManager : HUDManagerBase, IInputs, IStorageEvents, IGameLoopEven
     /// <summary>
     /// Tween ids for the two button fill bars, used to pause, resume and replace them.
     /// </summary>
-    const int SlowDownFillAnimationID = 20;
-    const int SpeedUpFillAnimationID = 21;
+    const int SlowDownFillAnimationID = ConstantsLocal.k_SlowDownSliderLerpTweenID;
+    const int SpeedUpFillAnimationID = ConstantsLocal.k_SpeedUpSliderLerpTweenID;
 
     [TooltipAttribute("How much time it takes to finsh the progress bar animation.")]
     public float ProgressBarAnimationTime = 0.5f;

@@ -131,7 +131,7 @@ public class LevelManager : LevelManagerBase
         
         // Kills any running speed tween so that only one tween drives Time.timeScale at a time.
         DOTween.Kill(this);
-        DOTween.Kill(22);
+        DOTween.Kill(ConstantsLocal.k_TimeScaleChangerTweenID);
         // Moves the first pendulum tween onto unscaled time so its speed does not follow the scale
         // being changed here. This throws if the pendulum has no tween.
         DOTween.TweensByTarget(PendulumBehaviour.transform)[0].SetUpdate(true);
@@ -151,7 +151,7 @@ public class LevelManager : LevelManagerBase
         }
         
         DOTween.Kill(this);
-        DOTween.Kill(22);
+        DOTween.Kill(ConstantsLocal.k_TimeScaleChangerTweenID);
         DOTween.TweensByTarget(PendulumBehaviour.transform)[0].SetUpdate(true);
         HUDManager.UpdateSlowDownSlider(0, TimeToFullSpeed, EaseIn);
         DOTween.To(() => Time.timeScale,

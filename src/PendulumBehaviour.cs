@@ -7,7 +7,7 @@ public class PendulumBehaviour : LifeCycleAttacher, ICoreLoopEvents, IInitializa
     /// <summary>
     /// Tween id for the extinguish timer, separate from the swing tween's id.
     /// </summary>
-    const int PendulumID = 30;
+    const int PendulumID = ConstantsLocal.k_FireTimerTweenID;
 
     public Ease m_pendulumEaseAnimation;
     public float m_pendulumSwingTime = 1;

@@ -4,7 +4,7 @@ using LorvaTor;
 
 public class PendulumTrigger : MonoBehaviour
 {
-    public const int PassThroughID = 10;
+    public const int PassThroughID = ConstantsLocal.k_TimeBeforePathThroughDelay;
 
     public float TimeBeforePathThrough;
 

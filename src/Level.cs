@@ -17,8 +17,8 @@ public class LevelData
     /// <summary>
     /// Stores the number as text; 3 becomes "3".
     /// </summary>
-    public LevelData(int i_LevelName)
+    public LevelData(int i_LevelNumber)
     {
-        Name = i_LevelName.ToString();
+        Name = i_LevelNumber.ToString();
     }
 }

@@ -7,7 +7,7 @@ public class PendulumBehaviour : LifeCycleAttacher, ICoreLoopEvents, IInitializa
     /// <summary>
     /// Tween id for the extinguish timer, separate from the swing tween's id.
     /// </summary>
-    const int PendulumID = ConstantsLocal.k_FireTimerTweenID;
+    const int FireTimerID = ConstantsLocal.k_FireTimerTweenID;
 
     public Ease m_pendulumEaseAnimation;
     public float m_pendulumSwingTime = 1;
@@ -95,7 +95,7 @@ public class PendulumBehaviour : LifeCycleAttacher, ICoreLoopEvents, IInitializa
     void ContinueGame()
     {
         DOTween.Play(this);
-        DOTween.Play(PendulumID);
+        DOTween.Play(FireTimerID);
         // Collider comes back half a second after resuming, so the ball is not hit again at once;
         // in god mode it stays off.
         Invoke(nameof(ResetCollider), 0.5f);
@@ -155,9 +155,9 @@ public class PendulumBehaviour : LifeCycleAttacher, ICoreLoopEvents, IInitializa
         }
         else
         {
-            // Kills every tween with PendulumID, including the extinguish call, so only the newest
+            // Kills every tween with FireTimerID, including the extinguish call, so only the newest
             // timer runs.
-            DOTween.Kill(PendulumID);
+            DOTween.Kill(FireTimerID);
             GameManager.GameManagerRefs.BallBehaviour.StartFire();
         }
 
@@ -173,7 +173,7 @@ public class PendulumBehaviour : LifeCycleAttacher, ICoreLoopEvents, IInitializa
             FireParticles.gameObject.SetActive(false);
             GameManager.GameManagerRefs.BallBehaviour.ExtinguishFire();
 
-        }).SetId(PendulumID);
+        }).SetId(FireTimerID);
     }
 
     void ResetCollider()

@@ -11,8 +11,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary> One test a job of the game, run from the launch. </summary>
-public class JobTests : Play
+/// <summary> One test for each thing the game does, run from the launch. </summary>
+public class GameTests : Play
 {
     [Theory]
     [InlineData(5, "screens=Screen_Tutorial hud=hidden")]
